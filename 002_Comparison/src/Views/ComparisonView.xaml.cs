@@ -1,0 +1,10 @@
+namespace Comparison.Views
+{
+	public partial class ComparisonView
+	{
+		public ComparisonView()
+		{
+			InitializeComponent();
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace Comparison.Views
+{
+	public partial class VerlaufSpieleView
+	{
+		public VerlaufSpieleView()
+		{
+			InitializeComponent();
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using System.Windows.Controls;
+
+namespace Statistics.Views
+{
+	public partial class StreakView : UserControl
+	{
+		public StreakView() {
+			InitializeComponent();
+		}
+	}
+}
