@@ -45,7 +45,7 @@ namespace Bundesliga.DataServer.Updater
 
             for (var saisonEndYear = startSaisonEndYear; saisonEndYear <= currentSaisonEndYear; saisonEndYear++)
             {
-                var url = "https://www.openligadb.de/api/getmatchdata/bl1/" + (saisonEndYear - 1);
+                var url = (Environment.GetEnvironmentVariable("OPENLIGADB_URL") ?? "https://www.openligadb.de/api") + "/getmatchdata/bl1/" + (saisonEndYear - 1);
                 await Task.Run(() =>
                 {
                     _updateFactory.Load(url, saisonEndYear);
