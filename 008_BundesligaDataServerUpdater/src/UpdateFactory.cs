@@ -38,10 +38,10 @@ namespace Bundesliga.DataServer.Updater
                 _logger?.LogInformation($"Lade URL {url}");
                 var json = Encoding.Default.GetString(w.DownloadData(url));
                 _logger?.LogInformation("URL geladen");
-                SaisonSpiele.TryAdd(saisonEndyear, JsonConvert.DeserializeObject<List<Match>>(json, new JsonSerializerSettings()
+                SaisonSpiele[saisonEndyear] = JsonConvert.DeserializeObject<List<Match>>(json, new JsonSerializerSettings()
                 {
                     NullValueHandling = NullValueHandling.Ignore
-                }));
+                });
                 _logger?.LogInformation("SaisonSpiele serialisiert");
             }
         }

@@ -53,6 +53,8 @@ namespace Bundesliga.DataServer.Updater
 
                 var saison = await _updateFactory.GetSaison(saisonEndYear);
                 saisonTasks.Add(RefreshDatabase(saison));
+                // the seasons share one DbContext: the next one is read only after this one is stored
+                await saisonTasks[^1];
             }
 
             await Task.WhenAll(saisonTasks).ContinueWith(x => UpdateFinished?.Invoke(this, EventArgs.Empty));

@@ -78,3 +78,26 @@ public static class TestData
         Assert.True(condition(), "timed out");
     }
 }
+
+/// <summary>
+/// The stand-in server on a free loopback port.
+/// </summary>
+public sealed class StandIn : IDisposable
+{
+    private readonly System.Net.HttpListener _listener;
+
+    public StandIn()
+    {
+        var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        probe.Start();
+        Port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        _listener = Server.StubServer.Start(Port);
+    }
+
+    public int Port { get; }
+
+    public string Url => $"http://127.0.0.1:{Port}";
+
+    public void Dispose() => _listener.Close();
+}
