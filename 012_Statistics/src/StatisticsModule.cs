@@ -2,7 +2,6 @@ using System.Windows;
 using Bundesliga.Interfaces.Infrastructure;
 using Bundesliga.Windows.Shared;
 using Bundesliga.Windows.Shared.UX;
-using Bundesliga.Windows.Shared.Views;
 using Bundesliga.Wpf.Infrastructure.Services;
 using Prism.Events;
 using Prism.Ioc;
@@ -15,5 +14,10 @@ namespace Statistics {
 	public class StatisticsModule : IModule
 	{
 		public void OnInitialized(IContainerProvider containerProvider) { }
+
+		public void RegisterTypes(IContainerRegistry containerRegistry)
+		{
+			containerRegistry.RegisterForNavigation<StatisticsView, StatisticsViewModel>();
+		}
 	}
 }
