@@ -118,7 +118,7 @@ internal class Cache : ICache
     }
 
     public IEnumerable<Spiel> GetSpiele(Verein heimVerein, Verein gastVerein, SpielFokus spielfokus,
-        bool finished = true, bool asc = true)
+        bool finished = true, bool asc = true, bool compareWithGegner = true)
     {
         Func<Spiel, bool> filter = spielfokus switch
         {

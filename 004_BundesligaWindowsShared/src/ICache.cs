@@ -66,12 +66,14 @@ namespace Bundesliga.Windows.Shared
         /// <summary>
         /// alle Spiele zweier Vereine in der Heim bzw. Auswaertsbegegnung
         /// </summary>
+        /// <param name="compareWithGegner">die Spiele der beiden Vereine gegeneinander</param>
         IEnumerable<Spiel> GetSpiele(
             Verein heimVerein,
             Verein gastVerein,
             SpielFokus spielfokus,
             bool finished = true,
-            bool asc = true);
+            bool asc = true,
+            bool compareWithGegner = true);
 
         /// <summary>
         /// alle abgeschlossene Spiele einer Saison

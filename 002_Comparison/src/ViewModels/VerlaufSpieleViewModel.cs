@@ -173,8 +173,8 @@ namespace Comparison.ViewModels
             {
                 return new DelegateCommand(() =>
                 {
-                    this._eventAggregator.GetEvent<PubSubEvent<SpieltagViewEventArgs>>().Publish(new(this.Saison, default(int?)));
                     this._regionManager.RequestNavigate(RegionNames.MainContentRegion, new Uri("SpieltagView", UriKind.Relative));
+                    this._eventAggregator.GetEvent<PubSubEvent<SpieltagViewEventArgs>>().Publish(new(this.Saison, default(int?)));
                 });
             }
         }
