@@ -30,7 +30,7 @@ public static class TestData
             var spieltag = saison.Spieltage.FirstOrDefault(s => s.Nummer == nummer);
             if (spieltag is null)
             {
-                spieltag = new Spieltag(saison, new List<Spiel>(), nummer, new DateTime(endYear - 1, 8, 1).AddDays(7 * nummer));
+                spieltag = new Interfaces.Domain.Spieltag(saison, new List<Spiel>(), nummer, new DateTime(endYear - 1, 8, 1).AddDays(7 * nummer));
                 saison.Spieltage.Add(spieltag);
             }
 
