@@ -1,8 +1,11 @@
 using System;
+using Bundesliga.Services.NewsService;
 using Bundesliga.Windows.Shared.UX;
 using Prism.Ioc;
 using Prism.Modularity;
 using Prism.Navigation.Regions;
+using StatusBar.ViewModels;
+using StatusBar.Views;
 
 namespace StatusBar;
 
@@ -12,5 +15,11 @@ public class StatusBarModule : IModule
     {
         containerProvider.Resolve<IRegionManager>()
             .RequestNavigate(RegionNames.StatusBarRegion, new Uri("StatusBarView", UriKind.Relative));
+    }
+
+    public void RegisterTypes(IContainerRegistry containerRegistry)
+    {
+        containerRegistry.RegisterForNavigation<StatusBarView, StatusBarViewModel>();
+        containerRegistry.Register<INewsRepository, NewsRepository>();
     }
 }

@@ -3,7 +3,9 @@
  * container supplies the shared cache and the event aggregator through the constructor, and the
  * module keeps both for its lifetime.
  */
-using Bundesliga.Wpf.Infrastructure.UX;
+using Bundesliga.Interfaces.Payloads;
+using Bundesliga.Wpf.Infrastructure;
+using Bundesliga.Windows.Shared.EventArguments;
 using Bundesliga.Windows.Shared;
 using Bundesliga.Windows.Shared.Services;
 using Bundesliga.Windows.Shared.UX;
@@ -35,6 +37,31 @@ namespace Menu
          // Prism keys this registration by the view's type name, so a region navigates here with
          // "MenuView", and MenuViewModel is paired with the view.
          containerRegistry.RegisterForNavigation<MenuView, MenuViewModel>();
+      }
+
+      public void OnInitialized(IContainerProvider containerProvider)
+      {
+         var regionManager = containerProvider.Resolve<IRegionManager>();
+         void Navigate(string viewName) => regionManager.RequestNavigate(RegionNames.MainContentRegion, new Uri(viewName, UriKind.Relative));
+
+         regionManager.RequestNavigate(RegionNames.MainMenuRegion, new Uri(ViewNames.MENU_VIEW, UriKind.Relative));
+
+         // each entry navigates first, so that the view model exists when its data is published
+         regionManager.AddMenuItem(RegionNames.MenuRegion, "Spieltag", () =>
+         {
+            Navigate(ViewNames.SPIELTAG_VIEW);
+            _eventAggregator.GetEvent<PubSubEvent<SpieltagViewEventArgs>>().Publish(new SpieltagViewEventArgs(_cache.CurrentSaison));
+         });
+         regionManager.AddMenuItem(RegionNames.MenuRegion, "Historie", () => Navigate(ViewNames.HISTORY_VIEW));
+         regionManager.AddMenuItem(RegionNames.MenuRegion, "Verein", () => Navigate(ViewNames.CLUB_VIEW));
+         regionManager.AddMenuItem(RegionNames.MenuRegion, "Vergleich", () =>
+         {
+            var spiel = _cache.Spiele.ElementAt(_random.Next(_cache.Spiele.Count()));
+            Navigate(ViewNames.COMPARISON_VIEW);
+            _eventAggregator.GetEvent<PubSubEvent<ComparisonData>>().Publish(new ComparisonData(spiel, spiel.SaisonEntity));
+         });
+         regionManager.AddMenuItem(RegionNames.MenuRegion, "Statistik", () => Navigate(ViewNames.STATISTICS_VIEW));
+         regionManager.AddMenuItem(RegionNames.MenuRegion, "Daten aktualisieren", () => containerProvider.Resolve<IDbUpdateService>().Update());
       }
    }
 }
