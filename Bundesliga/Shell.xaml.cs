@@ -1,0 +1,11 @@
+using System.Windows;
+
+namespace Bundesliga;
+
+public partial class Shell : Window
+{
+    public Shell()
+    {
+        InitializeComponent();
+    }
+}
