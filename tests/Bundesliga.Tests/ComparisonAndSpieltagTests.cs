@@ -1,6 +1,7 @@
 using Bundesliga.DataServer.Sqlite;
 using Bundesliga.Interfaces.Payloads;
 using Bundesliga.Interfaces.Services;
+using Bundesliga.Interfaces.Types;
 using Bundesliga.Windows.Shared;
 using Bundesliga.Windows.Shared.EventArguments;
 using Bundesliga.Windows.Shared.Services;
@@ -30,10 +31,10 @@ public class ComparisonAndSpieltagTests
         }
     }
 
-    private async Task<UnityContainerExtension> Container()
+    private async Task<UnityContainerExtension> Container(string? path = null)
     {
         var vereine = TestData.Vereine(3);
-        var path = TestData.Database(vereine,
+        path ??= TestData.Database(vereine,
             TestData.Saison(2019, vereine, "1: 1-2 2:0", "2: 2-3 1:0", "3: 3-1 2:2", "4: 2-1 1:1", "5: 3-2 0:1", "6: 1-3 1:0"),
             TestData.Saison(2020, vereine, "1: 1-2 0:1", "2: 2-3 2:2", "3: 3-1 0:0", "4: 2-1 0:3", "5: 1-3 -:-", "6: 3-2 -:-"),
             TestData.Saison(2021, vereine, "1: 1-2 -:-"));
@@ -73,6 +74,53 @@ public class ComparisonAndSpieltagTests
         viewModel.ComparisonSpieleCheckedChanged.Execute(null);
         Assert.Equal("2:0 1:1 0:1 0:3", ergebnisse());
         Assert.Equal("Bisherige Begegnungen (2-1-1)", viewModel.ComparisonBilanzText);
+    }
+
+    [Fact]
+    public async Task Comparison_shows_each_clubs_rank_after_every_finished_matchday_once_and_in_order()
+    {
+        var container = await Container(Path.Combine(AppContext.BaseDirectory, "Bundesliga.db"));
+        var cache = container.Resolve<ICache>();
+        var viewModel = container.Resolve<ComparisonViewModel>();
+        var spiel = cache.Spiele.First();
+        var verlauf = () => string.Join(" | ", new[] { viewModel.VerlaufSpieleViewModel1, viewModel.VerlaufSpieleViewModel2 }
+            .Select(v => string.Join(" ", v.Platzierungen.ToList().Select(p => $"{p.SpieltagNummer}:{p.Rang}"))));
+
+        // published from a thread outside the pool, as the menu publishes from the UI thread; with
+        // as many pool threads as a larger machine has, the runs that it starts overlap
+        ThreadPool.SetMinThreads(16, 16);
+        var publisher = new Thread(() => container.Resolve<IEventAggregator>().GetEvent<PubSubEvent<ComparisonData>>().Publish(new ComparisonData(spiel, spiel.SaisonEntity)));
+        publisher.Start();
+        publisher.Join();
+
+        // the runs fill the points on pool threads: they have ended once the points stay the same
+        string? shown = null, before;
+        var seconds = 0;
+        do
+        {
+            before = shown;
+            await Task.Delay(1000);
+            try
+            {
+                shown = verlauf();
+            }
+            catch (ArgumentException)
+            {
+                shown = null; // read while a run was adding
+            }
+        } while ((shown is null || shown != before) && ++seconds < 30);
+
+        var spiele = cache.GetSaisonSpieleCompleted(spiel.SaisonEntity, null, true);
+        var ergebnisService = container.Resolve<IErgebnisService>();
+        var rang = async (int verein, int spieltag) => (await ergebnisService.GetTabelle(spiele.Where(s => s.SpieltagEntity.Nummer <= spieltag), SpielFokus.Gesamt, default))
+            .Single(t => t.Verein.Id == verein).Rang.TrimEnd('.');
+        var expected = new List<string>();
+        foreach (var verein in new[] { spiel.HeimVerein, spiel.GastVerein })
+        {
+            expected.Add(string.Join(" ", await Task.WhenAll(Enumerable.Range(1, 34).Select(async n => $"{n}:{await rang(verein, n)}"))));
+        }
+
+        Assert.Equal(string.Join(" | ", expected), shown);
     }
 
     [Fact]

@@ -44,6 +44,7 @@ namespace Comparison.ViewModels
         private readonly IErgebnisService _ergebnisService;
         private int _maxPlatzierung;
         private int _maxSpieltag;
+        private Task _platzierungsverlauf = Task.CompletedTask;
 
         public event Action<bool> SetAlleVereine;
 
@@ -126,7 +127,8 @@ namespace Comparison.ViewModels
                 this._spiele = value;
                 this.SetupTrend();
 
-                Task.Run(this.SetupPlatzierungsverlauf);
+                // one run after the other, so the last run, for the club and season shown, fills the points last
+                this._platzierungsverlauf = this._platzierungsverlauf.ContinueWith(_ => this.SetupPlatzierungsverlauf(), TaskScheduler.Default).Unwrap();
             }
         }
 
