@@ -41,7 +41,7 @@ public partial class App : Application
         }
 
         var shell = new Shell();
-        var modules = new[] { typeof(StatusBarModule), typeof(MenuModule), typeof(ClubModule), typeof(ComparisonModule), typeof(HistoryModule), typeof(StatisticsModule), typeof(SpieltagModule) }
+        var modules = new[] { typeof(StatusBarModule), typeof(ClubModule), typeof(ComparisonModule), typeof(MenuModule), typeof(HistoryModule), typeof(StatisticsModule), typeof(SpieltagModule) }
             .Select(type => (IModule)container.Resolve(type)).ToList();
         modules.ForEach(module => module.RegisterTypes(container));
         modules.ForEach(module => module.OnInitialized(container));

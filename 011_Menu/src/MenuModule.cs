@@ -54,14 +54,18 @@ namespace Menu
          });
          regionManager.AddMenuItem(RegionNames.MenuRegion, "Historie", () => Navigate(ViewNames.HISTORY_VIEW));
          regionManager.AddMenuItem(RegionNames.MenuRegion, "Verein", () => Navigate(ViewNames.CLUB_VIEW));
-         regionManager.AddMenuItem(RegionNames.MenuRegion, "Vergleich", () =>
+         void Vergleich()
          {
             var spiel = _cache.Spiele.ElementAt(_random.Next(_cache.Spiele.Count()));
             Navigate(ViewNames.COMPARISON_VIEW);
             _eventAggregator.GetEvent<PubSubEvent<ComparisonData>>().Publish(new ComparisonData(spiel, spiel.SaisonEntity));
-         });
+         }
+         regionManager.AddMenuItem(RegionNames.MenuRegion, "Vergleich", Vergleich);
          regionManager.AddMenuItem(RegionNames.MenuRegion, "Statistik", () => Navigate(ViewNames.STATISTICS_VIEW));
          regionManager.AddMenuItem(RegionNames.MenuRegion, "Daten aktualisieren", () => containerProvider.Resolve<IDbUpdateService>().Update());
+
+         // the start screen is the comparison (ComparisonModule puts it into the main region): give it its data as the entry does
+         Vergleich();
       }
    }
 }
