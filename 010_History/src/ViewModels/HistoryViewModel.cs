@@ -137,7 +137,7 @@ public class HistoryViewModel : BindableBase
     public async Task<IEnumerable<TabellenstandViewItem>> GetHistoryTabelle()
     {
         var spielfokus = ShowGesamtResults ? SpielFokus.Gesamt : ShowHomeResults ? SpielFokus.Heim : SpielFokus.Auswaerts;
-        var spiele = _cache.Spiele.Where(spiel => spiel.SpieltagEntity.Datum >= Von && spiel.SpieltagEntity.Datum <= Bis);
+        var spiele = _cache.Spiele.Where(spiel => spiel.SpieltagEntity.Datum >= Von && spiel.SpieltagEntity.Datum < Bis.Date.AddDays(1));
         var items = await _ergebnisService.GetTabelle(spiele, spielfokus, HistorienFokus.InsgesamtHistory);
 
         return items.Select(item => new TabellenstandViewItem(item));
