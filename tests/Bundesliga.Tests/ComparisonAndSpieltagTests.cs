@@ -112,13 +112,9 @@ public class ComparisonAndSpieltagTests
 
         var spiele = cache.GetSaisonSpieleCompleted(spiel.SaisonEntity, null, true);
         var ergebnisService = container.Resolve<IErgebnisService>();
-        var rang = async (int verein, int spieltag) => (await ergebnisService.GetTabelle(spiele.Where(s => s.SpieltagEntity.Nummer <= spieltag), SpielFokus.Gesamt, default))
-            .Single(t => t.Verein.Id == verein).Rang.TrimEnd('.');
-        var expected = new List<string>();
-        foreach (var verein in new[] { spiel.HeimVerein, spiel.GastVerein })
-        {
-            expected.Add(string.Join(" ", await Task.WhenAll(Enumerable.Range(1, 34).Select(async n => $"{n}:{await rang(verein, n)}"))));
-        }
+        var tabellen = await Task.WhenAll(Enumerable.Range(1, 34).Select(n => ergebnisService.GetTabelle(spiele.Where(s => s.SpieltagEntity.Nummer <= n), SpielFokus.Gesamt, default)));
+        var expected = new[] { spiel.HeimVerein, spiel.GastVerein }.Select(verein =>
+            string.Join(" ", tabellen.Select((tabelle, i) => $"{i + 1}:{tabelle.Single(t => t.Verein.Id == verein).Rang.TrimEnd('.')}")));
 
         Assert.Equal(string.Join(" | ", expected), shown);
     }
