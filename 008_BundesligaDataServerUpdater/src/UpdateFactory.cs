@@ -52,7 +52,7 @@ namespace Bundesliga.DataServer.Updater
 
             try
             {
-                var spieltagLookup = SaisonSpiele[saisonEndYear].ToLookup(spiel => new Tuple<int, DateTime>(spiel.Group.GroupID, spiel.MatchDateTime));
+                var spieltagLookup = SaisonSpiele[saisonEndYear].ToLookup(spiel => spiel.Group.GroupID);
                 var s = await _saisonRepository.GetSaisonByEndYear(saisonEndYear);
 
                 if (s != null)
@@ -68,7 +68,7 @@ namespace Bundesliga.DataServer.Updater
 
                 foreach (var tmp in spieltagLookup)
                 {
-                    var spieltag = new Spieltag(saison, new List<Spiel>(), Int32.Parse(tmp.First().Group.GroupName.Split('.')[0]), tmp.Key.Item2);
+                    var spieltag = new Spieltag(saison, new List<Spiel>(), Int32.Parse(tmp.First().Group.GroupName.Split('.')[0]), tmp.Min(spiel => spiel.MatchDateTime));
                     saison.Spieltage.Add(spieltag);
 
                     foreach (var s1 in tmp.Select(s => new Spiel(saison, spieltag, vereinsMap[VereinsMap.Mapping[s.Team1.TeamId]], vereinsMap[VereinsMap.Mapping[s.Team2.TeamId]], GetResult(s).Item1, GetResult(s).Item2)))
@@ -97,6 +97,7 @@ namespace Bundesliga.DataServer.Updater
             catch (Exception e)
             {
                 _logger?.LogError(e, e.Message);
+                throw;
             }
 
             return saison;

@@ -2,6 +2,7 @@ using Bundesliga.DataServer.Sqlite;
 using Bundesliga.DataServer.Sqlite.Repositories.DbContextSqlite;
 using Bundesliga.DataServer.Updater;
 using Bundesliga.Infrastructure;
+using Bundesliga.Interfaces.Domain.OpenLigaDb;
 using Microsoft.EntityFrameworkCore;
 
 namespace Bundesliga.Tests;
@@ -67,5 +68,24 @@ public class UpdateTests
         var saison = await factory.GetSaison(2024);
 
         Assert.Equal(Server.StubServer.Season(2023).Select(m => $"{m.Goals1}:{m.Goals2}"), saison.Spiele.Select(s => $"{s.HeimTore}:{s.GastTore}"));
+    }
+
+    [Fact]
+    public async Task A_season_gets_one_matchday_a_number_and_is_not_built_with_a_club_it_cannot_map()
+    {
+        var context = new BundesligaDbContextSqlite(Path.Combine(AppContext.BaseDirectory, "Bundesliga.db"));
+        var factory = new UpdateFactory(new SaisonRepositorySqlite(context), new VereinRepositorySqlite(context));
+        Match Match(int team1, int team2, DateTime kickOff) => new()
+        {
+            Group = new() { GroupID = 1, GroupName = "1. Spieltag" }, MatchDateTime = kickOff, Team1 = new() { TeamId = team1 }, Team2 = new() { TeamId = team2 }
+        };
+
+        factory.SaisonSpiele[2031] = [Match(40, 54, new DateTime(2030, 8, 23, 20, 30, 0)), Match(7, 6, new DateTime(2030, 8, 24, 15, 30, 0))];
+        var saison = await factory.GetSaison(2031);
+
+        Assert.Equal(new[] { "1 23.08.2030 20:30 2" }, saison.Spieltage.Select(s => $"{s.Nummer} {s.Datum:dd.MM.yyyy HH:mm} {s.Spiele.Count}"));
+
+        factory.SaisonSpiele[2031].Add(Match(40, 999, new DateTime(2030, 8, 24, 18, 30, 0)));
+        await Assert.ThrowsAsync<KeyNotFoundException>(() => factory.GetSaison(2031));
     }
 }
