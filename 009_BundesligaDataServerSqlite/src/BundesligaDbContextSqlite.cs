@@ -24,6 +24,7 @@ public class BundesligaDbContextSqlite : DbContext
     }
 
     public BundesligaDbContextSqlite(DbContextOptions<BundesligaDbContextSqlite> options, IConfiguration configuration)
+           : this(options)
     {
 
     }

@@ -1,6 +1,8 @@
 using Bundesliga.DataServer.Sqlite;
+using Bundesliga.DataServer.Sqlite.Repositories.DbContextSqlite;
 using Bundesliga.Interfaces.Types;
 using Bundesliga.Windows.Shared.EventArguments;
+using Microsoft.EntityFrameworkCore;
 
 namespace Bundesliga.Tests;
 
@@ -43,5 +45,17 @@ public class CacheTests
         Assert.False(cache.IsSaisonComplete(s2020));
         Assert.True(cache.IsMaxSaisonComplete());
         Assert.Equal(9, cache.GetAllSpieleCompleted().Count());
+    }
+
+    [Fact]
+    public async Task The_context_built_from_options_reads_the_database_they_name_and_its_repositories_answer_for_missing_rows()
+    {
+        var path = TestData.Database(TestData.Vereine(3));
+        var context = new BundesligaDbContextSqlite(new DbContextOptionsBuilder<BundesligaDbContextSqlite>().UseSqlite("Filename=" + path).Options, null);
+        var vereinRepository = new VereinRepositorySqlite(context);
+
+        Assert.Equal(3, (await vereinRepository.GetAll()).Count());
+        Assert.Equal(0, await vereinRepository.Delete(4));
+        Assert.Null(await new SpieltagRepositorySqlite(context).GetMaxSpieltag());
     }
 }

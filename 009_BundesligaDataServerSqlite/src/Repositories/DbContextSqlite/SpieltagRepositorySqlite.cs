@@ -52,7 +52,7 @@ namespace Bundesliga.DataServer.Sqlite.Repositories.DbContextSqlite
         public async Task<Spieltag?> GetMaxSpieltag()
         {
             var id = _bundesligaDbContext.Spieltage
-                .Max(spieltag => spieltag.Id);
+                .Max(spieltag => (int?)spieltag.Id);
 
             return await _bundesligaDbContext.Spieltage.FindAsync(id);
         }

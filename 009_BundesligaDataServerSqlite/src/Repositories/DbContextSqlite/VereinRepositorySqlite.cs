@@ -70,6 +70,12 @@ namespace Bundesliga.DataServer.Sqlite.Repositories.DbContextSqlite
         public async Task<int> Delete(int id)
         {
             var item = await _bundesligaDbContext.Vereine.FindAsync(id);
+
+            if (item == null)
+            {
+                return 0;
+            }
+
             _bundesligaDbContext.Remove(item);
             return await _bundesligaDbContext.SaveChangesAsync();
         }
