@@ -77,6 +77,22 @@ public class ComparisonAndSpieltagTests
     }
 
     [Fact]
+    public async Task Comparison_narrowed_to_the_clubs_of_the_season_draws_one_of_them()
+    {
+        var container = await Container();
+        var viewModel = container.Resolve<ComparisonViewModel>();
+        var spiel = container.Resolve<ICache>().Spiele.Single(s => s.SaisonEntity.EndYear == 2021);
+        container.Resolve<IEventAggregator>().GetEvent<PubSubEvent<ComparisonData>>().Publish(new ComparisonData(spiel, spiel.SaisonEntity));
+
+        // the draw is random: often enough that a draw from all clubs would show
+        for (var i = 0; i < 30; i++)
+        {
+            viewModel.VerlaufSpieleViewModel1.AlleTeamsCommand.Execute(null);
+            Assert.Contains(viewModel.ClubViewModel1.Verein.Id, viewModel.ClubViewModel1.Vereine.Select(v => v.Id));
+        }
+    }
+
+    [Fact]
     public async Task Comparison_shows_each_clubs_rank_after_every_finished_matchday_once_and_in_order()
     {
         var container = await Container(Path.Combine(AppContext.BaseDirectory, "Bundesliga.db"));

@@ -159,7 +159,7 @@ namespace Comparison.ViewModels
 			}
 
 			clubViewModel.Vereine = _cache.GetVereineOfSaison(_comparisonData.Saison);
-			clubViewModel.Verein = _cache.Vereine.OrderBy(verein => _random.Next()).First();
+			clubViewModel.Verein = clubViewModel.Vereine.OrderBy(verein => _random.Next()).First();
 		}
 
 		private void ClubViewModelOnVerein1Changed(Verein verein)
