@@ -43,7 +43,7 @@ namespace Bundesliga.Wpf.Infrastructure
         {
             if (Dispatcher.CheckAccess())
             {
-                await Task.Run(() => action());
+                action();
             }
             else
             {
