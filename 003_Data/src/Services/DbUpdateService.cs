@@ -15,10 +15,13 @@ public class DbUpdateService(IUpdateService updateService, ILog logger) : IDbUpd
         {
             lock (_lock)
             {
-                updateService.UpdateFinished += (s, args) => { logger.Info("Datenbank Update beendet"); };
+                updateService.UpdateFinished -= OnUpdateFinished;
+                updateService.UpdateFinished += OnUpdateFinished;
                 logger.Info("Datenbank Update gestartet");
                 updateService.Run();
             }
         }
     }
+
+    private void OnUpdateFinished(object? s, EventArgs args) => logger.Info("Datenbank Update beendet");
 }
