@@ -160,6 +160,7 @@ class ErgebnisService : IErgebnisService
             if (xgoals < ygoals) return 1;
             else if (xgoals > ygoals) return -1;
             else if (x.SpieltagEntity.Nummer > y.SpieltagEntity.Nummer) return -1;
+            else if (x.SpieltagEntity.Nummer == y.SpieltagEntity.Nummer) return 0;
 
             return 1;
         }
@@ -182,6 +183,7 @@ class ErgebnisService : IErgebnisService
             if (xgoals > ygoals) return -1;
             else if (xgoals < ygoals) return 1;
             else if (x.SpieltagEntity.Nummer > y.SpieltagEntity.Nummer) return -1;
+            else if (x.SpieltagEntity.Nummer == y.SpieltagEntity.Nummer) return 0;
 
             return 1;
         }
