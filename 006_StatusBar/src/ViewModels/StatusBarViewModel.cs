@@ -34,7 +34,7 @@ public class StatusBarViewModel : BindableBase
 
     private IEnumerable<NewsItem> _newsItems;
 
-    private readonly Random _random = new();
+    private readonly Random _random = Random.Shared;
     private Timer _timer;
 
     public StatusBarViewModel(INewsRepository newsRepository, IUpdateService updateService, ICache cache)
@@ -53,9 +53,10 @@ public class StatusBarViewModel : BindableBase
 
     private void ChangeNewsItem(object state)
     {
-        if (_newsItems != null && _newsItems.Count() > 0)
+        var newsItems = _newsItems;
+        if (newsItems != null && newsItems.Count() > 0)
         {
-            BundesligaInfo = _newsItems.ElementAt(_random.Next(0, _newsItems.Count()));
+            BundesligaInfo = newsItems.ElementAt(_random.Next(0, newsItems.Count()));
         }
     }
 }
