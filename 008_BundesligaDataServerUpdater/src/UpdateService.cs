@@ -89,6 +89,7 @@ namespace Bundesliga.DataServer.Updater
                 var noOfAdd = 0;
                 try
                 {
+                    await prev;
                     noOfAdd = await _saisonRepository.Add(saison);
                 }
                 catch (Exception ex)
