@@ -109,13 +109,13 @@ namespace Statistics.ViewModels
 		private void SetStreaks(Verein value)
 		{
 			if (value.Id != 0) {
-				StreakViewModel.SetSingleVereinStreak(_streakTasks.SingleOrDefault(s => s.Result.Verein.Id == value.Id)
+				StreakViewModel.SetSingleVereinStreak(_streakTasks.SingleOrDefault(s => s.IsCompleted && s.Result.Verein.Id == value.Id)
 					?.Result);
 				return;
 			}
 
 
-			if (_streakTasks.Count == 0) {
+			if (_streakTasks.Count == 0 || _streakTasks.Any(s => !s.IsCompleted)) {
 				return;
 			}
 
@@ -160,7 +160,8 @@ namespace Statistics.ViewModels
 			}
 
 			await Task.WhenAll(_streakTasks);
-			Verein = Vereine[0];
+			// the streaks are ready: show them for the club chosen meanwhile
+			Verein = Verein;
 		}
 
 		private void PolpulateResultMap(IEnumerable<Spiel> spiele)
