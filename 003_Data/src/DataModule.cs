@@ -44,7 +44,7 @@ public class DataModule : IModule
         
         if (!File.Exists(dbPath))
         {
-            File.Copy(@".\Bundesliga.db", dbPath);
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "Bundesliga.db"), dbPath);
         }
         
         containerRegistry.RegisterInstance(new BundesligaDbContextSqlite(dbPath));
