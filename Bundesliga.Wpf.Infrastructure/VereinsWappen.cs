@@ -54,7 +54,7 @@ namespace Bundesliga.Wpf.Infrastructure
 
             // Key 0 is Constants.ID_ALLE_VEREINE and uses the same resource image for both the
             // small and the big logo.
-            _vereinsWappen.Add(0, new(Resources.Bundesliga, Resources.Bundesliga, "AlleVereine"));
+            _vereinsWappen.Add(ID_ALLE_VEREINE, new(Resources.Bundesliga, Resources.Bundesliga, "AlleVereine"));
 
             // From here on each club ID gets its numbered small resource, a second resource used
             // as the big logo, and a name string that mostly matches the small resource name
