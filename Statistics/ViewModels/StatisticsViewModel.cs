@@ -40,10 +40,10 @@ namespace Statistics.ViewModels
 			{
 				SetProperty(ref _verein, value);
 				RaisePropertyChanged("Wappen");
-				var spiele = value.Id == 0
+				var spiele = value.Id == Constants.ID_ALLE_VEREINE
 					? _cache.Spiele
 					: _cache.GetAllSpieleOfVerein(value, true);
-				PolpulateResultMap(spiele);
+				PopulateResultMap(spiele);
 				SetStreaks(value);
 			}
 		}
@@ -71,7 +71,7 @@ namespace Statistics.ViewModels
 		{
 			get => new DelegateCommand(() =>
 			{
-				if (Verein.Id == 0) {
+				if (Verein.Id == Constants.ID_ALLE_VEREINE) {
 					return;
 				}
 
@@ -97,7 +97,7 @@ namespace Statistics.ViewModels
 			{
 				await Task.Run(() =>
 				{
-					PolpulateResultMap(_cache.Spiele);
+					PopulateResultMap(_cache.Spiele);
 					if (_populateStreaks) {
 						PopulateStreaks(_cache.Spiele);
 						_populateStreaks = false;
@@ -108,7 +108,7 @@ namespace Statistics.ViewModels
 
 		private void SetStreaks(Verein value)
 		{
-			if (value.Id != 0) {
+			if (value.Id != Constants.ID_ALLE_VEREINE) {
 				StreakViewModel.SetSingleVereinStreak(_streakTasks.SingleOrDefault(s => s.IsCompleted && s.Result.Verein.Id == value.Id)
 					?.Result);
 				return;
@@ -152,9 +152,9 @@ namespace Statistics.ViewModels
 
 		private async void PopulateStreaks(IEnumerable<Spiel> spiele)
 		{
-			var bv = Vereine.Where(verein => verein.Id > 0).ToList();
+			var vereine = Vereine.Where(verein => verein.Id > 0).ToList();
 			_streakTasks = new List<Task<Streak>>();
-			foreach (var verein in bv) {
+			foreach (var verein in vereine) {
 				var streakTask = Task.Run(() => _streakService.GetStreak(verein, spiele));
 				_streakTasks.Add(streakTask);
 			}
@@ -164,7 +164,7 @@ namespace Statistics.ViewModels
 			Verein = Verein;
 		}
 
-		private void PolpulateResultMap(IEnumerable<Spiel> spiele)
+		private void PopulateResultMap(IEnumerable<Spiel> spiele)
 		{
 			_resultMap = new Dictionary<Result, int>(new ResultEqualityComparer());
 			foreach (var s in spiele.Where(s => s.IsCompleted)) {
