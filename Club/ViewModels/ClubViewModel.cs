@@ -207,10 +207,10 @@ public class ClubViewModel : BindableBase
     private Task SetupPlotModel()
     {
         ClubPlotModel = new PlotModel { PlotType = PlotType.XY, PlotAreaBorderThickness = new OxyThickness(0, 0, 0, 0) };
-        var greenThreeToOneLinear = OxyColors.DarkSlateGray;
+        var labelColor = OxyColors.DarkSlateGray;
 
-        ClubPlotModel.Axes.Add(new LinearAxis { Maximum = 21, Minimum = 0.1, Position = AxisPosition.Left, AxislineStyle = LineStyle.Solid, TextColor = greenThreeToOneLinear, TicklineColor = greenThreeToOneLinear, AxislineColor = greenThreeToOneLinear, TickStyle = TickStyle.Outside, StartPosition = 1, EndPosition = 0, MajorGridlineStyle = LineStyle.Dot, MinorGridlineStyle = LineStyle.Dot });
-        ClubPlotModel.Axes.Add(new LinearAxis { Position = AxisPosition.Bottom, Minimum = 1963, Maximum = MaxSaisonEndYear, AxislineStyle = LineStyle.Solid, TextColor = greenThreeToOneLinear, TicklineColor = greenThreeToOneLinear, AxislineColor = greenThreeToOneLinear });
+        ClubPlotModel.Axes.Add(new LinearAxis { Maximum = 21, Minimum = 0.1, Position = AxisPosition.Left, AxislineStyle = LineStyle.Solid, TextColor = labelColor, TicklineColor = labelColor, AxislineColor = labelColor, TickStyle = TickStyle.Outside, StartPosition = 1, EndPosition = 0, MajorGridlineStyle = LineStyle.Dot, MinorGridlineStyle = LineStyle.Dot });
+        ClubPlotModel.Axes.Add(new LinearAxis { Position = AxisPosition.Bottom, Minimum = 1963, Maximum = MaxSaisonEndYear, AxislineStyle = LineStyle.Solid, TextColor = labelColor, TicklineColor = labelColor, AxislineColor = labelColor });
 
         #region Platzierung historisch
 
@@ -284,9 +284,9 @@ public class ClubViewModel : BindableBase
 
         if (array.Any(spiel => spiel.HeimVerein == Verein!.Id || spiel.GastVerein == Verein!.Id))
         {
-            var newParameter = await _ergebnisService.GetTabelle(array, SpielFokus.Alle, HistorienFokus.Heutigen);
+            var tabelle = await _ergebnisService.GetTabelle(array, SpielFokus.Alle, HistorienFokus.Heutigen);
             
-            var tabellenStand = newParameter.SingleOrDefault(t => t.Verein.Id == Verein!.Id);
+            var tabellenStand = tabelle.SingleOrDefault(t => t.Verein.Id == Verein!.Id);
 
             if (tabellenStand != null) tabellenstand = tabellenStand;
         }

@@ -57,8 +57,7 @@ public class HistoryViewModel : BindableBase
         {
             DispatcherHelper.InvokeOrExecuteAction(() => Task.Run(async () =>
             {
-                var dateRange = await GetHistoryTabelle();
-                return Tabelle = dateRange;
+                return Tabelle = await GetHistoryTabelle();
             }));
         });
 
@@ -71,8 +70,7 @@ public class HistoryViewModel : BindableBase
             {
                 DispatcherHelper.InvokeOrExecuteAction(() => Task.Run(async () =>
                     {
-                        var dateRange = await GetHistoryTabelle();
-                        return Tabelle = dateRange;
+                        return Tabelle = await GetHistoryTabelle();
                     })
                     .ContinueWith(x => IsInitialized = true));
             }
@@ -88,8 +86,7 @@ public class HistoryViewModel : BindableBase
             {
                 DispatcherHelper.InvokeOrExecuteAction(() => Task.Run(async () =>
                     {
-                        var dateRange = await GetHistoryTabelle();
-                        return Tabelle = dateRange;
+                        return Tabelle = await GetHistoryTabelle();
                     })
                     .ContinueWith(x => IsInitialized = true));
             }
@@ -115,15 +112,13 @@ public class HistoryViewModel : BindableBase
 
         _cache.Updated += (s, a) => DispatcherHelper.InvokeOrExecuteAction(() => Task.Run(async () =>
             {
-                var dateRange = await GetHistoryTabelle();
-                return Tabelle = dateRange;
+                return Tabelle = await GetHistoryTabelle();
             })
         );
 
         DispatcherHelper.InvokeOrExecuteAction(() => Task.Run(async () =>
             {
-                var dateRange = await GetHistoryTabelle();
-                return Tabelle = dateRange;
+                return Tabelle = await GetHistoryTabelle();
             })
             .ContinueWith(x => IsInitialized = true));
     }
