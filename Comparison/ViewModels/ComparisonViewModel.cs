@@ -128,8 +128,6 @@ namespace Comparison.ViewModels
 			VerlaufSpieleViewModel1 = verlaufSpieleViewModel1;
 			VerlaufSpieleViewModel2 = verlaufSpieleViewModel2;
 
-			var vereineCount = _cache.Vereine.Count();
-
 			eventAggregator.GetEvent<PubSubEvent<ComparisonData>>().Subscribe(comparisonData =>
 			{
 				if (comparisonData.Verein1 is null || comparisonData.Verein2 is null)
