@@ -66,26 +66,26 @@ namespace Bundesliga.DataServer.Updater
                 var vereine = await _vereinRepository.GetAll();
                 var vereinsMap = vereine.ToDictionary(x => x.Id, y => y);
 
-                foreach (var tmp in spieltagLookup)
+                foreach (var spieltagSpiele in spieltagLookup)
                 {
-                    var spieltag = new Spieltag(saison, new List<Spiel>(), Int32.Parse(tmp.First().Group.GroupName.Split('.')[0]), tmp.Min(spiel => spiel.MatchDateTime));
+                    var spieltag = new Spieltag(saison, new List<Spiel>(), Int32.Parse(spieltagSpiele.First().Group.GroupName.Split('.')[0]), spieltagSpiele.Min(spiel => spiel.MatchDateTime));
                     saison.Spieltage.Add(spieltag);
 
-                    foreach (var s1 in tmp.Select(s => new Spiel(saison, spieltag, vereinsMap[VereinsMap.Mapping[s.Team1.TeamId]], vereinsMap[VereinsMap.Mapping[s.Team2.TeamId]], GetResult(s).Item1, GetResult(s).Item2)))
+                    foreach (var spiel in spieltagSpiele.Select(s => new Spiel(saison, spieltag, vereinsMap[VereinsMap.Mapping[s.Team1.TeamId]], vereinsMap[VereinsMap.Mapping[s.Team2.TeamId]], GetResult(s).Item1, GetResult(s).Item2)))
                     {
-                        saison.Spiele.Add(s1);
-                        spieltag.Spiele.Add(s1);
+                        saison.Spiele.Add(spiel);
+                        spieltag.Spiele.Add(spiel);
                     }
                 }
 
-                var temp = saison.Spieltage.Where(spieltag => spieltag.Nummer == 1).SelectMany(s => s.Spiele);
-                saison.SaisonVereine = temp.Select(x => new SaisonVereine()
+                var spieleErsterSpieltag = saison.Spieltage.Where(spieltag => spieltag.Nummer == 1).SelectMany(s => s.Spiele);
+                saison.SaisonVereine = spieleErsterSpieltag.Select(x => new SaisonVereine()
                 {
                     SaisonId = saison.Id,
                     Saison = saison,
                     Verein = x.HeimVereinEntity,
                     VereinId = x.HeimVereinEntity.Id
-                }).Concat(temp.Select(x => new SaisonVereine()
+                }).Concat(spieleErsterSpieltag.Select(x => new SaisonVereine()
                 {
                     SaisonId = saison.Id,
                     Verein = x.GastVereinEntity,
