@@ -291,7 +291,7 @@ namespace Comparison.ViewModels
 
         private PlotModel GetPlotModel(ObservableCollection<ChartSpiel> spiele)
         {
-            var linksrechtspositiv = new LinearAxis
+            var yAchse = new LinearAxis
             {
                 Maximum = 3.5,
                 Minimum = -3.5,
@@ -301,7 +301,7 @@ namespace Comparison.ViewModels
                 AxislineColor = OxyColors.White,
                 TextColor = OxyColors.White,
             };
-            var topDown = new LinearAxis
+            var xAchse = new LinearAxis
             {
                 Position = AxisPosition.Bottom,
                 TicklineColor = OxyColors.White,
@@ -317,8 +317,8 @@ namespace Comparison.ViewModels
                 PlotAreaBorderThickness = new(left: 0, right: 0, top: 0, bottom: 0),
                 Axes =
                 {
-                    linksrechtspositiv,
-                    topDown
+                    yAchse,
+                    xAchse
                 },
                 Series =
                 {
